@@ -32,7 +32,11 @@ namespace Agilent.SA.PhysicalLicenseInterfaces
 		/// <summary>
 		/// This license has not been validated properly.
 		/// </summary>
-		FailedValidation
+		FailedValidation,
+		/// <summary>
+		/// This license only allows its own installation; it still counts as an active state.
+		/// </summary>
+		InstallMeOnly
     }
 
     /// <summary>
@@ -81,6 +85,10 @@ namespace Agilent.SA.PhysicalLicenseInterfaces
 		/// Bit flags per OS, so one license can allow several of them.
 		/// </summary>
 		None			= 0,
+		/// <summary>
+		/// The OS has not been detected yet; shares the zero value with None.
+		/// </summary>
+		Unspecified		= 0,
 		XP				= 0x1,
 		Win7			= 0x2,
 		/// <summary>
