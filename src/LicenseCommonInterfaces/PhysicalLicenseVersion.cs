@@ -72,8 +72,8 @@ namespace Agilent.SA.LicenseCommonInterfaces
 
         /// <summary>
         /// Reads the number as yyyy.mmdd. For example 2019.0815 gives year 2019, then 08.15 gives
-        /// month 8, then 15 gives day 15. Any part out of range falls back to DefaultVersionDate. A
-        /// day of 31 in a shorter month passes the check and is handed to the DateTime constructor.
+        /// month 8, then 15 gives day 15. Any part out of range, such as a day past the end of its
+        /// month, falls back to DefaultVersionDate.
         /// </summary>
         public static DateTime VersionDoubleToDate(double version)
         {
@@ -94,7 +94,7 @@ namespace Agilent.SA.LicenseCommonInterfaces
             if ((yyyy >= PhysicalLicenseVersion.DefaultVersionDate.Year) && 
                 (yyyy <= DateTime.MaxValue.Year) &&
                 (mm >= 1) && (mm <= 12) && 
-                (dd >= 1) && (dd <= 31))
+                (dd >= 1) && (dd <= DateTime.DaysInMonth(yyyy, mm)))
             {
                 result = new DateTime(yyyy, mm, dd);
             }

@@ -1,6 +1,7 @@
 using System;
 using Agilent.SA.LicenseHandlerInterfaces;
 using Agilent.SA.InstInterfaces;
+using System.Diagnostics;
 using System.Text;
 
 namespace Agilent.SA.LicenseHandlerInterfaces
@@ -61,13 +62,17 @@ namespace Agilent.SA.LicenseHandlerInterfaces
         /// note: in 14.61 this method is not used inside Analyzer but some external test code uses it.
         public static void LaunchLicenseHandler(Type handlerType)
         {
-            // Only builds the replacement instructions for the caller to follow; nothing is loaded
-            // and no handler is registered here.
+            // Creates the handler and registers it, so GetLicenseHandler hands out this instance,
+            // then traces the replacement instructions for the caller to follow.
+            ILicenseHandler handler = (ILicenseHandler)Activator.CreateInstance(handlerType);
+            InstrumentServiceProvider.AddService<ILicenseHandler>(handler);
+
             StringBuilder sb = new StringBuilder();
             sb.AppendLine("LicenseHandlerHelper.LaunchLicenseHandler() is now Deprecated. Instead use:");
             sb.AppendLine("\tLicenseHandlerFactory.LicenseHandlerFactory lhf = new LicenseHandlerFactory.LicenseHandlerFactory();");
             sb.AppendLine("\tInstrumentServiceProvider.AddService<ILicenseHandlerFactory>(lhf);");
             sb.AppendLine("\tInstrumentServiceProvider.AddService<ILicenseHandler>(lhf.GetInstance());");
+            Trace.WriteLine(sb.ToString());
         }
 
         static private void GetInstrumentPort()

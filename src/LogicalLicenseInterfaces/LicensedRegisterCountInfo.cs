@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 
 namespace Agilent.SA.LogicalLicenseInterfaces
 {
@@ -82,8 +83,8 @@ namespace Agilent.SA.LogicalLicenseInterfaces
         }
 
         /// <summary>
-        /// This builds a message for a value above its highest limit but never throws or logs it,
-        /// so values over the limit are kept as they are.
+        /// Traces a message for a value above its highest limit but never throws, so values over
+        /// the limit are kept as they are.
         /// </summary>
         private void AssertValid(int value, int highest, string name)
         {
@@ -92,6 +93,7 @@ namespace Agilent.SA.LogicalLicenseInterfaces
                 string message = string.Format("LicensedRegisterCountInfo() {0} Register Count {1} should not exceed Highest {2}.", name, value, highest) +
                                  Environment.NewLine + Environment.NewLine +
                                  "Did you forget to adjust Highest?";
+                Trace.WriteLine(message);
             }
         }
         #endregion

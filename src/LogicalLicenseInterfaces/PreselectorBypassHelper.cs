@@ -183,8 +183,7 @@ namespace Agilent.SA.LogicalLicenseInterfaces
 
         /// <summary>
         /// MinValue and MaxValue are tested before the infinity checks so the default bounds show
-        /// as "Min" and "Max" rather than numbers. Because IsInfinity is true for both signs,
-        /// negative infinity also shows as "+Inf".
+        /// as "Min" and "Max" rather than numbers.
         /// </summary>
         private string ToDisplayText(double value)
         {
@@ -192,7 +191,7 @@ namespace Agilent.SA.LogicalLicenseInterfaces
                 return "Min";
             if (value == double.MaxValue)
                 return "Max";
-            if (double.IsInfinity(value))
+            if (double.IsPositiveInfinity(value))
                 return "+Inf";
             if (double.IsNegativeInfinity(value))
                 return "-Inf";

@@ -212,12 +212,14 @@ namespace Agilent.SA.PhysicalLicenseInterfaces
 
       if (pieces.Length < 2)
         return;
-      // If TryParse fails, major is set to 0 rather than keeping the default, and the same happens
-      // for minor.
-      int.TryParse(pieces[1], out major);
+      // A number that does not parse keeps the default, for major and minor alike.
+      int value;
+      if (int.TryParse(pieces[1], out value))
+        major = value;
       if (pieces.Length < 3)
         return;
-      int.TryParse(pieces[2], out minor);
+      if (int.TryParse(pieces[2], out value))
+        minor = value;
       if (pieces.Length < 4)
         return;
       devId = pieces[3];

@@ -263,7 +263,7 @@ namespace Agilent.SA.PhysicalLicenseInterfaces
         if (_modelPrefixList != null)
           return _modelPrefixList;
         // ModelNumber is read here, and on a successful read it also sets ProductFamily as a side
-        // effect. StdSuffixList depends on that.
+        // effect. StdSuffixList reads it the same way.
         switch (ModelNumber)
         {
           case "M9290A":
@@ -414,8 +414,9 @@ namespace Agilent.SA.PhysicalLicenseInterfaces
     {
       get
       {
-        // ProductFamily is set only as a side effect of the ModelNumber getter. Until that has
-        // been read, it holds the enum's default value or SA_X after Reset.
+        // ProductFamily is set only as a side effect of the ModelNumber getter, so the model
+        // number is read first and the family is that of the registered instrument.
+        var modelNumber = ModelNumber;
         switch (ProductFamily)
         {
           case ProductFamilyEnum.SA_X:

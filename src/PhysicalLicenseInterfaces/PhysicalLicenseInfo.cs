@@ -347,9 +347,8 @@ namespace Agilent.SA.PhysicalLicenseInterfaces
                 StringBuilder sb = new StringBuilder();
                 sb.AppendFormat("{0}:{1} - '{2}'", _feature, _version, _description);
 
-                // Only Available prints Y, although IsAnActiveState also counts InstallMeOnly as
-                // active.
-                sb.AppendFormat(", Valid={0}", (_state == PhysicalLicenseState.Available) ? "Y" : "N");
+                // Every state that IsAnActiveState counts as active prints Y.
+                sb.AppendFormat(", Valid={0}", IsAnActiveState(_state) ? "Y" : "N");
                 if (!string.IsNullOrEmpty(_expirationDate))
                     sb.AppendFormat(", exp={0}", _expirationDate);
                 if (_enablesUI != 0)
