@@ -93,15 +93,17 @@ namespace Agilent.SA.Tests
         /// <summary>
         /// PulseType is touched by no other test, so the preload is the first to cache it. Primed
         /// before any system release is known, its mask stays the default until the next reset.
+        /// The preload starts its task on the current scheduler, so running it on a scheduler of
+        /// the test's own lets the test wait for that task to end.
         /// </summary>
         [Fact]
-        public void PreloadLogicalLicenseEnumsPrimesTheMasksOfTheSystemRelease()
+        public async Task PreloadLogicalLicenseEnumsPrimesTheMasksOfTheSystemRelease()
         {
             var schedulers = new ConcurrentExclusiveSchedulerPair();
-            Task.Factory.StartNew(InitialReleaseAttribute.PreloadLogicalLicenseEnums,
-                CancellationToken.None, TaskCreationOptions.None, schedulers.ExclusiveScheduler).Wait();
+            await Task.Factory.StartNew(InitialReleaseAttribute.PreloadLogicalLicenseEnums,
+                CancellationToken.None, TaskCreationOptions.None, schedulers.ExclusiveScheduler);
             schedulers.Complete();
-            schedulers.Completion.Wait();
+            await schedulers.Completion;
 
             ServiceCollection.UseFirmware("A.19.00");
             Assert.Equal(PulseType.None, InitialReleaseAttribute.GetCustomerFeatureMask<PulseType>());
