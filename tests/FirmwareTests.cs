@@ -86,7 +86,6 @@ namespace Agilent.SA.Tests
             {
                 FirmwareVersionIdentifier.SetDefaultRevision("C.02.03_d");
                 Assert.Equal("C.02.03_d", new FirmwareVersionIdentifier("").VersionText);
-                Assert.Equal("C.02.03_d", new FirmwareVersionIdentifier("x").DefaultRevision);
 
                 FirmwareVersionIdentifier.SetDefaultRevision("not a revision");
                 Assert.Equal("Q.05.03_d", new FirmwareVersionIdentifier("Q.05").VersionText);

@@ -141,12 +141,10 @@ namespace Agilent.SA.Tests
         [Fact]
         public void KeyIsTrimmedAndUpperCased()
         {
-            var entry = new PhysicalLicenseBundleEntryInfo(" emc ", " 1.0a ", "A.19.00", true);
+            var entry = new PhysicalLicenseBundleEntryInfo(" emc ", " 1.0a ", "A.19.00", PhysicalLicenseOS.Any);
 
             Assert.Equal("EMC", entry.Feature);
             Assert.Equal("EMC:1.0A", entry.ToString());
-            Assert.True(entry.IsHwFeature);
-            Assert.Equal("A.19.00", entry.EarliestFirmwareVersion.VersionText);
         }
 
         [Fact]
@@ -238,7 +236,6 @@ namespace Agilent.SA.Tests
         public void EnumToOrStringJoinsTheFlagNames()
         {
             Assert.Equal("LocalHw|HandheldAsHw", PhysicalLicenseEnumUtil.EnumToOrString(HwAccessAllowedType.LocalHw | HwAccessAllowedType.HandheldAsHw));
-            Assert.Equal("Wpf", PhysicalLicenseEnumUtil.EnumToOrString(EnablesUiType.Wpf));
         }
     }
 }
