@@ -203,6 +203,7 @@ namespace Agilent.SA.Tests
             var table = new EnhancementVersionToLevelTable("NR5G");
             table.Add(1, FwRev.XA21, FwRev.XA19_10, isBetaLicense: true);
             table.Add(2, FwRev.XA21, FwRev.XA19_5, isBetaLicense: true);
+            table.Add(3, null, FwRev.XA21, doDebugOutput: true, isBetaLicense: true);
 
             Assert.Equal(1, table.GetLevel(FwRev.XA21.FeatureContentDate));
             Assert.Equal(0, table.GetLevel(FwRev.XA20.FeatureContentDate));

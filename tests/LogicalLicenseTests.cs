@@ -111,14 +111,16 @@ namespace Agilent.SA.Tests
         }
 
         [Fact]
-        public void StartAndStopUseTheLockLimitsOnlyForTheLockStartBand()
+        public void StartAndStopUseTheLockLimitsForTheLockedBands()
         {
             PreselectorBypassHelper helper = NewHelper();
 
             Assert.True(helper.PreselectorStartGood(2, 3.55e9));
-            Assert.False(helper.PreselectorStartGood(3, 3.55e9));
+            Assert.True(helper.PreselectorStartGood(3, 3.55e9));
+            Assert.False(helper.PreselectorStartGood(4, 3.55e9));
             Assert.False(helper.PreselectorStopGood(2, 30e9));
-            Assert.True(helper.PreselectorStopGood(3, 30e9));
+            Assert.False(helper.PreselectorStopGood(3, 30e9));
+            Assert.True(helper.PreselectorStopGood(1, 30e9));
         }
 
         [Fact]

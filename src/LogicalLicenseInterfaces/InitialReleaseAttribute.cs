@@ -346,14 +346,17 @@ namespace Agilent.SA.LogicalLicenseInterfaces
 
         /// <summary>
         /// Builds and primes the masks outside the lock so that slow reflection does not block
-        /// other lookups. The lock is taken only to publish the result.
+        /// other lookups. The lock is taken only to read and publish the cache.
         /// </summary>
         private static void CacheEnumType(Type enumType)
         {
             //  don't do any work if this type has already been eaten
-            if (_attributeCache.ContainsKey(enumType.FullName))
+            lock (_cacheLock)
             {
-                return;
+                if (_attributeCache.ContainsKey(enumType.FullName))
+                {
+                    return;
+                }
             }
 
             //  Create the attributes info 

@@ -44,12 +44,12 @@ namespace Agilent.SA.LogicalLicenseInterfaces
         #region PublicMethods
 
         /// <summary>
-        /// Only a band equal to bandLockStart is tested against the lock limits; every other band,
-        /// including any other locked band up to bandLockStop, uses the general preselector band.
+        /// A band from bandLockStart up to bandLockStop is tested against the lock limits; every
+        /// other band uses the general preselector band.
         /// </summary>
         public bool PreselectorStartGood(int bandLock, double startFreq)
         {
-            if (bandLock != bandLockStart)
+            if (bandLock != bandLockStart && (bandLock < bandLockStart || bandLock > bandLockStop))
                 return startFreq >= preselectorBandStart;
 
             return startFreq >= preselectorBandLockStart;
@@ -60,7 +60,7 @@ namespace Agilent.SA.LogicalLicenseInterfaces
         /// </summary>
         public bool PreselectorStopGood(int bandLock, double stopFreq)
         {
-            if (bandLock != bandLockStart)
+            if (bandLock != bandLockStart && (bandLock < bandLockStart || bandLock > bandLockStop))
                 return stopFreq <= preselectorBandStop;
 
             return stopFreq <= preselectorBandLockStop;

@@ -75,9 +75,9 @@ namespace Agilent.SA.PhysicalLicenseInterfaces
                         if (doDebugOutput)
                         {
                             string whichNpi = (isBetaLicense) ? "Beta" : "initial";
-                            // Only reached when licenseRelease is non-null, which implies
-                            // initialNpi is non-null here.
-                            string dbgMsg = string.Format("Add(level={0}, initial NPI={1}, beta={2}) FW version {3} is not yet the {4} NPI, ignoring this level", level, initialNpi.VersionText, betaNpi.VersionText, currentNpi.ToString(), whichNpi);
+                            // A beta license may come with no initial release, so initialNpi
+                            // can be null here; betaNpi is not.
+                            string dbgMsg = string.Format("Add(level={0}, initial NPI={1}, beta={2}) FW version {3} is not yet the {4} NPI, ignoring this level", level, (initialNpi == null) ? "none" : initialNpi.VersionText, betaNpi.VersionText, currentNpi.ToString(), whichNpi);
                             Trace.WriteLine(dbgMsg, String.Format("{0}[{1}]", this.GetType().Name, Name));
                         }
                         return;
@@ -228,8 +228,13 @@ namespace Agilent.SA.PhysicalLicenseInterfaces
             string levelStr = (DefaultLevel == int.MaxValue) ? "Max" : DefaultLevel.ToString();
             sb.Append(String.Format("Default={0}", levelStr));
 
-            // The entries are copied to an array without taking the lock.
-            KeyValuePair<DateTime, int>[] entries = _versionToLevelTable.ToArray();
+            // The entries are copied to an array under the lock, so Add and Merge cannot change
+            // them meanwhile.
+            KeyValuePair<DateTime, int>[] entries;
+            lock (_stateLock)
+            {
+                entries = _versionToLevelTable.ToArray();
+            }
             foreach (KeyValuePair<DateTime, int> entry in entries)
             {
                 string lv = (entry.Value == int.MaxValue) ? "Max" : entry.Value.ToString();
