@@ -37,14 +37,14 @@ namespace Agilent.SA.LicenseCommonInterfaces
         public static int CountValues(GroupByEnum value)
         {
             int result = 0;
-            int mask1 = (int)value;
-            int mask2 = 1;
+            int bits = (int)value;
+            int bit = 1;
 
             for (int ii = 0; ii < sizeof(int) * 8; ++ii)
             {
-                if ((mask2 & mask1) == mask2)
+                if ((bit & bits) == bit)
                     ++result;
-                mask2 <<= 1;
+                bit <<= 1;
             }
             return result;
         }

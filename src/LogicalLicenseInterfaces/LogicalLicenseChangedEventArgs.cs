@@ -12,8 +12,7 @@ namespace Agilent.SA.LogicalLicenseInterfaces
         #region Construction
         public LogicalLicenseChangedEventArgs(ILogicalLicenseInfo info, LogicalLicenseInfoItem item, LogicalLicenseEventType eventType)
         {
-            // The Info property returns the value stored in m_state.
-            m_state = info;
+            m_info = info;
             m_changedItem = item;
             m_eventType = eventType;
         }
@@ -24,7 +23,7 @@ namespace Agilent.SA.LogicalLicenseInterfaces
         {
             get
             {
-                return m_state;
+                return m_info;
             }
         }
 
@@ -46,7 +45,7 @@ namespace Agilent.SA.LogicalLicenseInterfaces
         #endregion
 
         #region Member variables
-        private ILogicalLicenseInfo      m_state;
+        private ILogicalLicenseInfo      m_info;
         private LogicalLicenseInfoItem   m_changedItem;
         private LogicalLicenseEventType  m_eventType;
         #endregion

@@ -153,16 +153,14 @@ namespace Agilent.SA.PhysicalLicenseInterfaces
                     }
                     else
                     {
-                        // This is our own current level at that date, which is compared with the
-                        // level from the other table.
-                        int otherLevel = _versionToLevelTable[entry.Key];
-                        if (entry.Value > otherLevel)
+                        int currentLevel = _versionToLevelTable[entry.Key];
+                        if (entry.Value > currentLevel)
                         {
                             if (changeMsg.Length > 0)
                             {
                                 changeMsg.Append(", ");
                             }
-                            changeMsg.Append(String.Format("Updating entry {0} from {1} to {2}", entry.Key.ToShortDateString(), otherLevel, entry.Value));
+                            changeMsg.Append(String.Format("Updating entry {0} from {1} to {2}", entry.Key.ToShortDateString(), currentLevel, entry.Value));
                             _versionToLevelTable[entry.Key] = entry.Value;
                             changeOccured = true;
                         }
