@@ -1,6 +1,8 @@
 using System;
 using Agilent.SA.LicenseHandlerInterfaces;
 using Agilent.SA.InstInterfaces;
+using Agilent.SA.LicenseCommonInterfaces;
+using Agilent.SA.PhysicalLicenseInterfaces;
 using System.Diagnostics;
 using System.Text;
 
@@ -153,14 +155,14 @@ namespace Agilent.SA.LicenseHandlerInterfaces
         /// anything about). In our case, the two servers are Analyzer and Instr.exe.
         /// </summary>
         
-        public event Agilent.SA.PhysicalLicenseInterfaces.PhysicalLicenseChangeEventDelegate CascadeDataChanged;
+        public event PhysicalLicenseChangeEventDelegate CascadeDataChanged;
 
         /// <summary>
         /// This function will trigger the event
         /// </summary>
         /// <param name="key">The key of the license</param>
         /// <param name="args">The argument for the event</param>
-        public void OnCascadeDataChanged(Agilent.SA.LicenseCommonInterfaces.PhysicalLicenseKey key, global::Agilent.SA.PhysicalLicenseInterfaces.PhysicalLicenseChangedEventArgs args)
+        public void OnCascadeDataChanged(PhysicalLicenseKey key, PhysicalLicenseChangedEventArgs args)
         {
             // The same check-then-raise pattern as EventHandlerHelper. The key and args are
             // forwarded unchanged to every subscriber.
@@ -201,7 +203,7 @@ namespace Agilent.SA.LicenseHandlerInterfaces
         /// <param name="licKey">The license key</param>
         /// <param name="license">The license object</param>
         /// <param name="eventType">The event type</param>
-        public void OnCascadeDataChanged(string groupId, Agilent.SA.LicenseCommonInterfaces.PhysicalLicenseKey licKey, Agilent.SA.PhysicalLicenseInterfaces.IPhysicalLicense license, Agilent.SA.PhysicalLicenseInterfaces.PhysicalLicenseEventType eventType)
+        public void OnCascadeDataChanged(string groupId, PhysicalLicenseKey licKey, IPhysicalLicense license, PhysicalLicenseEventType eventType)
         {
             // Relays all four values unchanged. With no subscribers the call does nothing.
             if (CascadeDataChanged != null)

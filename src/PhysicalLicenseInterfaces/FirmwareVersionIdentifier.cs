@@ -119,7 +119,7 @@ namespace Agilent.SA.PhysicalLicenseInterfaces
     public int CompareTo(object obj)
     {
       int genCompare = -1;
-      if (obj is FirmwareVersionIdentifier)
+      if (obj is FirmwareVersionIdentifier other)
       {
         // When obj falls in [start, stop), this identifier always compares as newer, whatever its
         // own version is. The check uses only this object's range, so a.CompareTo(b) and
@@ -130,29 +130,29 @@ namespace Agilent.SA.PhysicalLicenseInterfaces
         // Aliased generations compare as their mapped value. For example, "W.02.00" compares like
         // "A.02.00" at this stage.
         string firstGen = GenerationOrderTable.ContainsKey(Generation) ? GenerationOrderTable[Generation] : Generation;
-        string otherGen = GenerationOrderTable.ContainsKey(((FirmwareVersionIdentifier)obj).Generation) ? GenerationOrderTable[((FirmwareVersionIdentifier)obj).Generation] : ((FirmwareVersionIdentifier)obj).Generation;
+        string otherGen = GenerationOrderTable.ContainsKey(other.Generation) ? GenerationOrderTable[other.Generation] : other.Generation;
         //Using the GenerationOrderTable, compare generations by their ordering value
         genCompare = firstGen.CompareTo(otherGen);
 
         if (genCompare != 0)
           return genCompare;
         //Otherwise, the generations are the same
-        if (this.MajorNumber != ((FirmwareVersionIdentifier)obj).MajorNumber)
+        if (this.MajorNumber != other.MajorNumber)
         {
           // Only the sign of the result is returned. For example, major 3 against major 12 gives
           // -1 because the comparison is numeric, not a text comparison of "03" and "12".
-          if (this.MajorNumber >= ((FirmwareVersionIdentifier)obj).MajorNumber)
+          if (this.MajorNumber >= other.MajorNumber)
             return 1;
           return -1;
         }
-        if (this.MinorNumber != ((FirmwareVersionIdentifier)obj).MinorNumber)
+        if (this.MinorNumber != other.MinorNumber)
         {
-          if (this.MinorNumber >= ((FirmwareVersionIdentifier)obj).MinorNumber)
+          if (this.MinorNumber >= other.MinorNumber)
             return 1;
           return -1;
         }
         bool thisHasDevId = !String.IsNullOrEmpty(this.DevelopmentReleaseId);
-        bool otherHasDevId = !String.IsNullOrEmpty(((FirmwareVersionIdentifier)obj).DevelopmentReleaseId);
+        bool otherHasDevId = !String.IsNullOrEmpty(other.DevelopmentReleaseId);
         // If only one side has a development ID, that side compares as greater. For example,
         // "A.01.00_x" is greater than "A.01.00".
         if (thisHasDevId || otherHasDevId)
@@ -164,11 +164,11 @@ namespace Agilent.SA.PhysicalLicenseInterfaces
             return -1;
         }
         //Check gen one last time in case they're filtered generations - if so, no need for string compare
-        genCompare = Generation.CompareTo(((FirmwareVersionIdentifier)obj).Generation);
+        genCompare = Generation.CompareTo(other.Generation);
         if (genCompare != 0)
           return genCompare;
         // Development IDs are compared using the current culture.
-        return String.Compare(this.DevelopmentReleaseId, ((FirmwareVersionIdentifier)obj).DevelopmentReleaseId);
+        return String.Compare(this.DevelopmentReleaseId, other.DevelopmentReleaseId);
       }
       else if (obj is string)
       {
