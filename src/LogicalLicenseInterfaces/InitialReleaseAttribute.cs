@@ -61,7 +61,7 @@ namespace Agilent.SA.LogicalLicenseInterfaces
                         && !FwRev.FwReleaseNameExists(initialFwVersion)))
             {
 
-                string defaultFwVersion = "MXA1";
+                string defaultFwVersion = NpiNames.MXA1;
                 string message = string.Format(
                     "Invalid initialFwVersion '{0}', using '{1}' instead!",
                     initialFwVersion,
@@ -160,9 +160,7 @@ namespace Agilent.SA.LogicalLicenseInterfaces
 
             EnumTypeReleaseInfo typeInfo = GetEnumTypeReleaseInfo(enumType);
             Enum mask = typeInfo.GetCustomerFeatureMask(release);
-            TEnum tEnumMask = (TEnum)Enum.ToObject(typeof(TEnum), mask);
-
-            return tEnumMask;
+            return (TEnum)Enum.ToObject(typeof(TEnum), mask);
         }
 
         public static TEnum GetBetaFeatureMask<TEnum>(FwRev release = null)
@@ -176,9 +174,7 @@ namespace Agilent.SA.LogicalLicenseInterfaces
 
             EnumTypeReleaseInfo typeInfo = GetEnumTypeReleaseInfo(enumType);
             Enum mask = typeInfo.GetBetaFeatureMask(release);
-            TEnum tEnumMask = (TEnum)Enum.ToObject(typeof(TEnum), mask);
-
-            return tEnumMask;
+            return (TEnum)Enum.ToObject(typeof(TEnum), mask);
         }
 
         /// <summary>

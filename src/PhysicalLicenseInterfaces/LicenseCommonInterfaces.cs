@@ -215,8 +215,7 @@ namespace Agilent.SA.PhysicalLicenseInterfaces
 
         public override string ToString()
         {
-            string retStr = String.Format("{0}, ", Name) + GetLevelSummary();
-            return retStr;
+            return String.Format("{0}, ", Name) + GetLevelSummary();
         }
 
         public string GetLevelSummary()
@@ -464,8 +463,7 @@ namespace Agilent.SA.PhysicalLicenseInterfaces
 
         public override string ToString()
         {
-            string ret = base.ToString() + ", " + FeatureContentDate.ToShortDateString();
-            return ret;
+            return base.ToString() + ", " + FeatureContentDate.ToShortDateString();
         }
 
         static FwRev()
@@ -778,8 +776,7 @@ namespace Agilent.SA.PhysicalLicenseInterfaces
 
         public static bool FwReleaseNameExists(string name)
         {
-            bool ret = false;
-            if (string.IsNullOrWhiteSpace(name)) return ret;
+            if (string.IsNullOrWhiteSpace(name)) return false;
             return _fwRevByName.ContainsKey(name.ToUpperInvariant());
         }
 

@@ -49,7 +49,7 @@ namespace Agilent.SA.PhysicalLicenseInterfaces
             // concrete version but never overrides a real one.
             if (!string.IsNullOrEmpty(version))
             {
-                if (string.IsNullOrEmpty(_version) || _version == "*")
+                if (string.IsNullOrEmpty(_version) || _version == PhysicalLicenseVersion.VersionWildcard)
                 {
                     newVer = version;
                 }
