@@ -137,9 +137,8 @@ namespace Agilent.SA.LogicalLicenseInterfaces
 
         #region Public methods
         /// <summary>
-        /// Raises each of the six counts to the larger value. A merge can leave the GUI count
-        /// smaller than another license's named count is not possible, since each input already
-        /// meets that rule and maximums keep it.
+        /// Raises each of the six counts to the larger value. A merge cannot leave a GUI count
+        /// below its named count, since each input already meets that rule and maximums keep it.
         /// </summary>
         public bool UpdateWithMaximums(LicensedRegisterCountInfo other)
         {

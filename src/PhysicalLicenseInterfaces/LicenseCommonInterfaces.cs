@@ -406,7 +406,7 @@ namespace Agilent.SA.PhysicalLicenseInterfaces
 
         #endregion
 
-        #region "Private and Internal Methods
+        #region Private and Internal Methods
 
         /// <summary>
         /// The date parts are clamped into range rather than rejected. For example, month 13
